@@ -1,0 +1,14 @@
+/*
+ * RESTEngine.GetException raises this for status 5, with the BLOCKEDPERSON message.
+ */
+using System;
+
+namespace PCLServiceLib
+{
+	public class BlockedException:Exception
+	{
+		public BlockedException(string Exception):base(Exception)
+		{
+		}
+	}
+}

@@ -1,0 +1,15 @@
+/*
+ * Message-only exception type, distinct from the ConnectivityException that CommunicationEngine
+ * throws.
+ */
+using System;
+
+namespace PCLServiceLib
+{
+	public class ConnectionNotAvailable : Exception
+	{
+		public ConnectionNotAvailable (string Exception) : base(Exception)
+		{
+		}
+	}
+}

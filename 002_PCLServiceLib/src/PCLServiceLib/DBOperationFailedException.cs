@@ -1,0 +1,14 @@
+/*
+ * Exception type with a single constructor that takes just a message.
+ */
+using System;
+
+namespace PCLServiceLib
+{
+	public class DBOperationFailedException:Exception
+	{
+		public DBOperationFailedException(string Exception):base(Exception)
+		{
+		}
+	}
+}

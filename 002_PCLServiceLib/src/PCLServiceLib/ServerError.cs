@@ -1,0 +1,14 @@
+/*
+ * Message-only exception type; its constructor forwards the text to Exception.
+ */
+using System;
+
+namespace PCLServiceLib
+{
+	public class ServerError:Exception
+	{
+		public ServerError(string Exception):base(Exception)
+		{
+		}
+	}
+}
