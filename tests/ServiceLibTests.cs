@@ -25,6 +25,7 @@ public class ServiceLibTests
 		Assert.Equal(new[] { "PDC1001", "PDC1002", "PDC1003" }, all.AllUsers.Select(u => u.BarCode));
 		Assert.Equal("Chen", all.AllUsers[2].FirstName);
 		Assert.Equal(3, all.AllUsers[2].Id);
+		Assert.True((DateTime.Now - BRATAVEL.Util.Utility.ConvertStringToDate(all.LastSyncedDateTime)).TotalMinutes < 1);
 
 		var later = CommunicationEngine.GetUsersData("12/01/2026 00:00:00");
 		Assert.Equal(new[] { 3 }, later.AllUsers.Select(u => u.Id));

@@ -11,15 +11,8 @@ using System;
 using System.Net;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using PCLServiceLib.Entities;
-using PCLServiceLib.Entities.Request;
-using PCLServiceLib.Entities.Response;
-using PCLServiceLib.Engine;
-using PCLServiceLib.Utility;
 using PCLServiceLib.Engines;
-using PCLServiceLib.Serviceconstants;
 using Android.Net;
-using Android.Preferences;
 using Android.Webkit;
 
 namespace BRATAVEL
@@ -128,6 +121,7 @@ namespace BRATAVEL
                 Utility.SetTypeFacePoppinsLight(this, FindViewById<TextView>(Resource.Id.txtScreenSubTitle));
                 
                 var lastDateTimeSync = Utility.GetUserPreference("LastUserSyncDtTime");
+                GetUsersData(lastDateTimeSync);
             }
             catch (Exception ex)
             {
@@ -141,7 +135,8 @@ namespace BRATAVEL
             {
                 if (mUploadMessage == null)
                     return;
-                
+                mUploadMessage.OnReceiveValue(WebChromeClient.FileChooserParams.ParseResult((int)resultCode, data));
+                mUploadMessage = null;
             }
             catch (Exception ex)
             {

@@ -9,7 +9,6 @@ using Android.Webkit;
 using BRATAVEL.Util;
 using Android.Content.PM;
 using Android.Views;
-using AlertDialog = Android.App.AlertDialog;
 
 
 namespace BRATAVEL
@@ -36,7 +35,7 @@ namespace BRATAVEL
                         PushClient.Register(this.ApplicationContext, PushService.PushHandlerBroadcastReceiver.SENDER_IDS);
                     }
                 }
-                PCLServiceLib.LibraryConstants.PROJECTSHARPBASEURL = "https://alpha.conference.example/WebApp";
+                PCLServiceLib.LibraryConstants.PROJECTSHARPBASEURL = "https://alpha.conference.example/WebApp/";
                 var notificationMessage = this.Intent.GetStringExtra("NOTIFICATIONMSG");
                 var homeActivity = new Intent(this, typeof(HomeActivity));
                 homeActivity.PutExtra("NOTIFICATIONMSG", !string.IsNullOrEmpty(notificationMessage) ? notificationMessage : string.Empty);

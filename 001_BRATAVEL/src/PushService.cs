@@ -9,9 +9,7 @@ using Newtonsoft.Json;
 using BRATAVEL.Util;
 using BRATAVEL;
 using Android.OS;
-using PCLServiceLib.Entity.Request;
 using PCLServiceLib.Engines;
-using PCLServiceLib.Entity.Response;
 using Android.Media;
 using Android.Support.V4.App;
 

@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("BRATAVEL.Resource", IsApplication=true)]
+
 namespace BRATAVEL {
   	using System;
 	
@@ -78,9 +80,13 @@ namespace BRATAVEL {
 			
 			public const int network_icon = 2130837508;
 			
+			public const int no_net = 2130837512;
+			
 			public const int progress = 2130837509;
 			
 			public const int progress_circle = 2130837510;
+			
+			public const int Settings = 2130837513;
 			
 			public const int splash_screen = 2130837511;
 			
@@ -97,7 +103,11 @@ namespace BRATAVEL {
 			
 			public const int btnNo = 2130903042;
 			
+			public const int btnRefresh = 2130903057;
+			
 			public const int btnRetry = 2130903043;
+			
+			public const int btnRetryConnection = 2130903058;
 			
 			public const int btnYes = 2130903044;
 			
@@ -107,11 +117,17 @@ namespace BRATAVEL {
 			
 			public const int imgError = 2130903047;
 			
+			public const int imgIcon = 2130903059;
+			
 			public const int lnrNoInterNetConnection = 2130903048;
 			
 			public const int lnrshowWebview = 2130903049;
 			
+			public const int networkLayout = 2130903060;
+			
 			public const int ProgressBar = 2130903040;
+			
+			public const int progressBar1 = 2130903061;
 			
 			public const int progressBarLoading = 2130903050;
 			
@@ -123,7 +139,15 @@ namespace BRATAVEL {
 			
 			public const int txtErrorDesc = 2130903054;
 			
+			public const int txtMessage = 2130903062;
+			
+			public const int txtScreenSubTitle = 2130903063;
+			
+			public const int txtScreenTitle = 2130903064;
+			
 			public const int txtsuccessfullymsg = 2130903055;
+			
+			public const int ViewLayout = 2130903065;
 			
 			public const int webView = 2130903056;
 
@@ -143,6 +167,10 @@ namespace BRATAVEL {
 			public const int custom_progress_dialog = 2130968578;
 			
 			public const int Main = 2130968579;
+			
+			public const int progress_dialog = 2130968582;
+			
+			public const int WebView = 2130968583;
 
 			public const int zxingscanneractivitylayout = 2130968580;
 			
@@ -158,6 +186,8 @@ namespace BRATAVEL {
 		public class Raw {
 			
 			public const int beep = 2131034112;
+			
+			public const int scanner_beep = 2131034113;
 			
 			static Raw() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -5,6 +5,7 @@ using System.Reflection;
 using Android.Content;
 using Newtonsoft.Json;
 using Android.App;
+using Activity = Android.App.Activity;
 using Android.Util;
 using BRATAVEL;
 using Android.Widget;

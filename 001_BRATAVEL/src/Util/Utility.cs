@@ -18,7 +18,6 @@ using Android.Views;
 using Android.Webkit;
 
 using Java.Util;
-using Java.Text;
 
 using PCLServiceLib.Misc;
 using PCLServiceLib;
@@ -27,7 +26,6 @@ using PCLServiceLib.Engines;
 using Newtonsoft.Json;
 using Android.Util;
 using System.IO;
-using Android.Database;
 using ZXing;
 using Android.Media;
 using ZXing.Mobile;
@@ -578,23 +576,23 @@ namespace BRATAVEL.Util
                         return;
                     }
                     string err = string.Empty;
-                    context.FindViewById<LinearLayout>(Resource.Id.layout_no_internet).Visibility = ViewStates.Visible;
-                    context.FindViewById<LinearLayout>(Resource.Id.circle_image_layout).Visibility = ViewStates.Gone;
+                    context.FindViewById<LinearLayout>(Resource.Id.networkLayout).Visibility = ViewStates.Visible;
+                    context.FindViewById<LinearLayout>(Resource.Id.ViewLayout).Visibility = ViewStates.Gone;
 
 
                     if (description == "The Internet connection has been lost." ||
                         description.Contains("net::ERR_INTERNET_DISCONNECTED"))
                     {
-                        context.FindViewById<ImageView>(Resource.Id.img_page_not_found).SetImageResource(Resource.Drawable.no_net);
-                        context.FindViewById<TextView>(Resource.Id.txt_internet_is_not_connected).Text = "No Connection";
-                        context.FindViewById<TextView>(Resource.Id.txtcheck_internet).Text = "Please check your internet connectivity and try again";
-                        context.FindViewById<Button>(Resource.Id.btn_retry).Visibility = ViewStates.Gone;
+                        context.FindViewById<ImageView>(Resource.Id.imgIcon).SetImageResource(Resource.Drawable.no_net);
+                        context.FindViewById<TextView>(Resource.Id.txtScreenTitle).Text = "No Connection";
+                        context.FindViewById<TextView>(Resource.Id.txtScreenSubTitle).Text = "Please check your internet connectivity and try again";
+                        context.FindViewById<Button>(Resource.Id.btnRefresh).Visibility = ViewStates.Gone;
                     }
                     else
                     {
-                        context.FindViewById<TextView>(Resource.Id.txt_internet_is_not_connected).Text = "Internal Server Error";
-                        context.FindViewById<TextView>(Resource.Id.txtcheck_internet).Text = "Please try again after some time";
-                        context.FindViewById<Button>(Resource.Id.btn_retry).Visibility = ViewStates.Visible;
+                        context.FindViewById<TextView>(Resource.Id.txtScreenTitle).Text = "Internal Server Error";
+                        context.FindViewById<TextView>(Resource.Id.txtScreenSubTitle).Text = "Please try again after some time";
+                        context.FindViewById<Button>(Resource.Id.btnRefresh).Visibility = ViewStates.Visible;
                     }
                     Utility.DismissProgressDialogWithOutHeader();
                 }
@@ -613,7 +611,7 @@ namespace BRATAVEL.Util
 				if (uri.Scheme != System.Uri.UriSchemeHttp && uri.Scheme != System.Uri.UriSchemeHttps)
 					return false;
 				string host = uri.Host.ToLowerInvariant();
-				return host == "conference-portal.example" || host.EndsWith(".conference-portal.example");
+				return host == "conference.example" || host.EndsWith(".conference.example");
 			}
 
 			private async void ScannBarCode()
@@ -712,7 +710,7 @@ namespace BRATAVEL.Util
 
                             CookieManager.Instance.RemoveAllCookie();
 
-                            webview.LoadUrl("https://alpha.conference-portal.example/WebApp");
+                            webview.LoadUrl("https://alpha.conference.example/WebApp");
                         }
                     }
                     catch (Exception ex)

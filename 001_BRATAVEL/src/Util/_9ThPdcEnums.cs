@@ -3,15 +3,12 @@ using Android.Graphics;
 
 using Android.Widget;
 using Android.OS;
-using Android.Telephony;
 using Android.App;
 using Android.Views;
 using Android.Graphics.Drawables;
 using Android.Support.V4.App;
-using Android.Support.V4.Content;
 using BRATAVEL;
 using Android.Util;
-using Android.Graphics.Drawables.Shapes;
 using Android.Net;
 
 namespace BRATAVEL.Util
