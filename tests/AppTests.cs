@@ -254,7 +254,7 @@ public class AppTests
 	public void LaunchRegistersTheDeviceForPushOnce()
 	{
 		Launch();
-		Assert.True(Device.RunUntil(() => ApiServer.Devices.ContainsKey(Device.AndroidId)));
+		Assert.True(Device.RunUntil(() => { lock (ApiServer.Devices) return ApiServer.Devices.ContainsKey(Device.AndroidId); }));
 		Assert.Equal(new[] { Pref("REGISTERID"), "ANDROID", "" }, ApiServer.Devices[Device.AndroidId]);
 		Assert.Equal(Pref("REGISTERID"), Pref("NewDeviceToken"));
 		int asked = Asked("RegisterOrUpdateDeviceToken");
