@@ -155,6 +155,12 @@ namespace Android
 			return null;
 		}
 
+		/// <summary>The app's Resource.Id value of a view id name, or 0 when it has none.</summary>
+		public static int IdOf(string name)
+		{
+			return (int)(Designer.GetNestedType("Id").GetField(name)?.GetValue(null) ?? 0);
+		}
+
 		public static Stream Open(int id)
 		{
 			var name = Resolve(id);
@@ -177,7 +183,7 @@ namespace Android
 			var view = (View)Activator.CreateInstance(type);
 			var id = (string)element.Attribute(android + "id");
 			if (id != null)
-				view.Id = (int)(Designer.GetNestedType("Id").GetField(id.Substring(id.IndexOf('/') + 1))?.GetValue(null) ?? 0);
+				view.Id = IdOf(id.Substring(id.IndexOf('/') + 1));
 			if (view is TextView)
 				((TextView)view).Text = (string)element.Attribute(android + "text");
 			var visibility = (string)element.Attribute(android + "visibility");

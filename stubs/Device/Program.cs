@@ -77,8 +77,8 @@ public static class Phone
 		switch (words[0]) {
 		case "tap":
 			var root = Device.Showing.LastOrDefault()?.Content ?? Device.Front?.Content;
-			var field = Device.Designer.GetNestedType("Id").GetField(argument);
-			var view = field == null || root == null ? null : root.FindViewById<View>((int)field.GetValue(null));
+			int id = Device.IdOf(argument);
+			var view = id == 0 ? null : root?.FindViewById<View>(id);
 			if (view == null || !Shown(root, view))
 				return "no view " + argument + " on the screen";
 			(view as Button)?.PerformClick();
