@@ -128,15 +128,16 @@ public class AppTests
 	public void HomeLoadsTheReadArticleOnceThenTheLoginUrlForSavedCredentials()
 	{
 		Launch();
+		Utility.SetUserPreferences("Email", "ann@example.com");
+		Utility.SetUserPreferences("Password", "p w");
 		Utility.SetUserPreferences("ReadArticleUrl", Portal + "/article/5");
 		Relaunch();
 		Assert.Equal(Portal + "/article/5", Web.Url);
 		Assert.Equal("", Pref("ReadArticleUrl"));
 
-		Utility.SetUserPreferences("Email", "ann@example.com");
-		Utility.SetUserPreferences("Password", "p w");
 		Relaunch();
-		Assert.Equal("https://alpha.conference.example/WebApplogin?email=ann%40example.com&password=p%20w", Web.Url);
+		Assert.Equal("https://alpha.conference.example/WebApplogin", Web.Url);
+		Assert.Equal("email=ann%40example.com&password=p%20w", System.Text.Encoding.UTF8.GetString(Web.PostData));
 	}
 
 	[Fact]
@@ -170,6 +171,36 @@ public class AppTests
 		var users = Newtonsoft.Json.JsonConvert.DeserializeObject<PCLServiceLib.Misc.User[]>(Pref("AllUsersDataList"));
 		Assert.Equal(new[] { 1, 3, 2 }, users.Select(u => u.Id));
 		Assert.Equal("Bruna", users[2].FirstName);
+
+		// A result with no user list keeps the cache, or starts an empty one.
+		string now = DateTime.Now.ToString(ApiServer.DateFormat, CultureInfo.InvariantCulture);
+		string noUserList = ApiServer.BaseUrl.Replace("/WebApp/", "/NoUserList/");
+		var listener = new System.Net.HttpListener();
+		listener.Prefixes.Add(noUserList);
+		listener.Start();
+		System.Threading.Tasks.Task.Run(() => {
+			var body = System.Text.Encoding.UTF8.GetBytes("{\"AllUsers\":null,\"LastSyncedDateTime\":\"" + now + "\"}");
+			for (int i = 0; i < 2; i++) {
+				var response = listener.GetContext().Response;
+				response.OutputStream.Write(body, 0, body.Length);
+				response.Close();
+			}
+		});
+		Device.Created = activity => {
+			if (activity is MainActivity)
+				LibraryConstants.PROJECTSHARPBASEURL = noUserList;
+		};
+		SyncedMinutesAgo(6);
+		Relaunch();
+		Assert.True(Device.RunUntil(() => Pref("LastUserSyncDtTime") == now));
+		Assert.Equal(users.Select(u => u.Id), Newtonsoft.Json.JsonConvert.DeserializeObject<PCLServiceLib.Misc.User[]>(Pref("AllUsersDataList")).Select(u => u.Id));
+
+		Utility.SetUserPreferences("AllUsersDataList", "");
+		Utility.SetUserPreferences("LastUserSyncDtTime", "");
+		Relaunch();
+		Assert.True(Device.RunUntil(() => Pref("LastUserSyncDtTime") == now));
+		Assert.Equal("[]", Pref("AllUsersDataList"));
+		listener.Stop();
 	}
 
 	[Fact]

@@ -60,7 +60,10 @@ namespace BRATAVEL
                 if (id == Android.Resource.Id.Home)
                 {
                     if (webView != null)
-                        webView.CanGoBack();
+                    {
+                        if (webView.CanGoBack())
+                            webView.GoBack();
+                    }
                     else
                         Finish();
                     return true;
@@ -191,9 +194,10 @@ namespace BRATAVEL
                     {
                         var email = Utility.GetUserPreference("Email");
                         var password = Utility.GetUserPreference("Password");
-                        if (string.IsNullOrEmpty(notificationUrl) && !string.IsNullOrEmpty(email) && !string.IsNullOrEmpty(password))
+                        if (string.IsNullOrEmpty(notificationUrl) && string.IsNullOrEmpty(readArticleUrl) && !string.IsNullOrEmpty(email) && !string.IsNullOrEmpty(password))
                         {
-                            url = "https://alpha.conference.example/WebApplogin?email=" + System.Uri.EscapeDataString(email) + "&password=" + System.Uri.EscapeDataString(password);
+                            webView.PostUrl("https://alpha.conference.example/WebApplogin", System.Text.Encoding.UTF8.GetBytes("email=" + System.Uri.EscapeDataString(email) + "&password=" + System.Uri.EscapeDataString(password)));
+                            return;
                         }
 
                         if (IsPortalUrl(url))

@@ -214,7 +214,15 @@ namespace Android.Media
 			return new MediaPlayer();
 		}
 
+		public event EventHandler Completion;
+
+		/// <summary>Plays the sound, which completes from the device's queue.</summary>
 		public void Start()
+		{
+			Device.Post(() => Completion?.Invoke(this, EventArgs.Empty));
+		}
+
+		public void Release()
 		{
 		}
 	}

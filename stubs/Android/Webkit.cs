@@ -1,8 +1,9 @@
 /*
  * Stand-in for Mono.Android's Android.Webkit. A renderer is not rebuilt and nothing is fetched:
- * LoadUrl keeps the url and headers and calls its WebViewClient's OnPageStarted at once and
- * OnPageFinished from the device's queue (after OnReceivedError when the device is offline);
- * the device follows links, fails pages and taps the page's file input through it.
+ * LoadUrl keeps the url and headers (PostUrl the url and body) and calls its WebViewClient's
+ * OnPageStarted at once and OnPageFinished from the device's queue (after OnReceivedError when the
+ * device is offline); the device follows links, fails pages and taps the page's file input
+ * through it.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +22,8 @@ namespace Android.Webkit
 		public WebSettings Settings { get; } = new WebSettings();
 		public string Url { get; private set; }
 		public IDictionary<string, string> Headers { get; private set; }
+		/// <summary>The body of a page loaded by PostUrl, else null.</summary>
+		public byte[] PostData { get; private set; }
 		/// <summary>The callback of the page's file input, once tapped.</summary>
 		public FileInput FileInput { get; private set; }
 
@@ -39,6 +42,11 @@ namespace Android.Webkit
 			return false;
 		}
 
+		/// <summary>No history is kept (CanGoBack answers false), so there is nowhere to go.</summary>
+		public void GoBack()
+		{
+		}
+
 		public void ClearCache(bool includeDiskFiles)
 		{
 		}
@@ -52,12 +60,20 @@ namespace Android.Webkit
 		{
 			Url = url;
 			Headers = additionalHttpHeaders;
+			PostData = null;
 			client.OnPageStarted(this, url, null);
 			Device.Post(() => {
 				if (!Device.Online)
 					client.OnReceivedError(this, ClientError.HostLookup, "net::ERR_INTERNET_DISCONNECTED", url);
 				client.OnPageFinished(this, url);
 			});
+		}
+
+		/// <summary>Loads url as LoadUrl does, its request a POST of postData.</summary>
+		public void PostUrl(string url, byte[] postData)
+		{
+			LoadUrl(url, null);
+			PostData = postData;
 		}
 
 		/// <summary>The page follows a link: it loads unless the client takes it.</summary>

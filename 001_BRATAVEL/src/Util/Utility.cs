@@ -201,7 +201,7 @@ namespace BRATAVEL.Util
 
 		private static string[] formats = new string[] { "MM/dd/yyyy HH:mm:ss tt", "MM/dd/yyyy hh:mm:ss tt", "MM/dd/yyyy HH:mm:ss", "M/dd/yyyy H:mm:ss tt", 
 			"M/dd/yyyy H:mm:ss", "dd/MM/yyyy hh:mm:ss tt", "dd/MM/yyyy hh:mm tt", "dd/MM/yyyy HH:mm", "dd/MM/yyyy HH:mm tt", "dd-MM-yyyy hh:mm tt", "dd-MM-yyyy HH:mm:ss", 
-			"MM-dd-yyyy hh:mm:ss tt", "MM-dd-yyyy HH:mm:ss tt", "dd/mm/yyyy", "mm/dd/yyyy" };
+			"MM-dd-yyyy hh:mm:ss tt", "MM-dd-yyyy HH:mm:ss tt", "dd/MM/yyyy", "MM/dd/yyyy" };
 
 
 		public static void GetDataBasedOnDateTimeAsync(bool showProgress, bool isOpenContactOverlay, string barCode, Activity activity)
@@ -277,7 +277,7 @@ namespace BRATAVEL.Util
 								List<User> userslist = null;
 
 								if (string.IsNullOrEmpty (allUsersList)) {
-									SetUserPreferences ("AllUsersDataList", JsonConvert.SerializeObject (result.AllUsers));
+									SetUserPreferences ("AllUsersDataList", JsonConvert.SerializeObject (result.AllUsers ?? new List<User> ()));
 									SetUserPreferences ("LastUserSyncDtTime", result.LastSyncedDateTime);
 									StoreLastTriedDateTime (activity, true);
 
@@ -299,7 +299,7 @@ namespace BRATAVEL.Util
 								if (userslist == null) {
 									userslist = new List<User> ();
 								}
-								userslist.AddRange (result.AllUsers);
+								userslist.AddRange (result.AllUsers ?? new List<User> ());
 
 								SetUserPreferences ("AllUsersDataList", JsonConvert.SerializeObject (userslist));
 
@@ -544,7 +544,7 @@ namespace BRATAVEL.Util
 							string[] value = Java.Util.Regex.Pattern.Compile (";").Split (cookie);
 							foreach (string cook in value) {
 								if (cook.Contains ("DSVU") && !cook.ToUpper().Contains ("MOBILE")) {
-									string accessToken = cook.Split ('=') [1].ToString ();
+									string accessToken = cook.Split (new [] { '=' }, 2) [1].ToString ();
 
 									SetUserPreferences ("AccessToken", accessToken);
 								}
@@ -634,6 +634,7 @@ namespace BRATAVEL.Util
 							}
 
 							var player = MediaPlayer.Create (this.context, Resource.Raw.scanner_beep);
+							player.Completion += (sender, e) => player.Release ();
 							player.Start ();
 
 							AddPerson2Contact(result.Text);
