@@ -174,21 +174,10 @@ public class AppTests
 
 		// A result with no user list keeps the cache, or starts an empty one.
 		string now = DateTime.Now.ToString(ApiServer.DateFormat, CultureInfo.InvariantCulture);
-		string noUserList = ApiServer.BaseUrl.Replace("/WebApp/", "/NoUserList/");
-		var listener = new System.Net.HttpListener();
-		listener.Prefixes.Add(noUserList);
-		listener.Start();
-		System.Threading.Tasks.Task.Run(() => {
-			var body = System.Text.Encoding.UTF8.GetBytes("{\"AllUsers\":null,\"LastSyncedDateTime\":\"" + now + "\"}");
-			for (int i = 0; i < 2; i++) {
-				var response = listener.GetContext().Response;
-				response.OutputStream.Write(body, 0, body.Length);
-				response.Close();
-			}
-		});
+		var listener = ServiceLibTests.Serve("NoUserList", "{\"AllUsers\":null,\"LastSyncedDateTime\":\"" + now + "\"}");
 		Device.Created = activity => {
 			if (activity is MainActivity)
-				LibraryConstants.PROJECTSHARPBASEURL = noUserList;
+				LibraryConstants.PROJECTSHARPBASEURL = listener.Prefixes.Single();
 		};
 		SyncedMinutesAgo(6);
 		Relaunch();

@@ -18,6 +18,27 @@ public class ServiceLibTests
 		PCLLoggerHelper.writeLogError = null;
 	}
 
+	/// <summary>Answers every request to the API stand-in's host under /name/ with body, until stopped.</summary>
+	internal static HttpListener Serve(string name, string body)
+	{
+		var listener = new HttpListener();
+		listener.Prefixes.Add(ApiServer.BaseUrl.Replace("/WebApp/", "/" + name + "/"));
+		listener.Start();
+		System.Threading.Tasks.Task.Run(() => {
+			var bytes = System.Text.Encoding.UTF8.GetBytes(body);
+			try {
+				while (true) {
+					var response = listener.GetContext().Response;
+					response.OutputStream.Write(bytes, 0, bytes.Length);
+					response.Close();
+				}
+			} catch (Exception) {
+				// stopped
+			}
+		});
+		return listener;
+	}
+
 	[Fact]
 	public void UserSyncReturnsTheDataFilesUsersAndLaterOnlyThoseChangedSince()
 	{
@@ -53,16 +74,8 @@ public class ServiceLibTests
 	{
 		string logged = null;
 		PCLLoggerHelper.writeLogError = (screen, method, ex) => { logged = ex.Message; return true; };
-		var listener = new HttpListener();
-		string emptyList = ApiServer.BaseUrl.Replace("/WebApp/", "/Empty/");
-		listener.Prefixes.Add(emptyList);
-		listener.Start();
-		listener.GetContextAsync().ContinueWith(t => {
-			var body = System.Text.Encoding.UTF8.GetBytes("[]");
-			t.Result.Response.OutputStream.Write(body, 0, body.Length);
-			t.Result.Response.Close();
-		});
-		LibraryConstants.PROJECTSHARPBASEURL = emptyList;
+		var listener = Serve("Empty", "[]");
+		LibraryConstants.PROJECTSHARPBASEURL = listener.Prefixes.Single();
 		Assert.Throws<InternalCommunicationException>(() => CommunicationEngine.GetUsersData(""));
 		Assert.StartsWith("NotFound", logged);
 		listener.Stop();
