@@ -151,16 +151,16 @@ namespace BRATAVEL.Util
 		}
 
 
-		public static void SetTypeFacePoppinsLight(Activity activity, TextView btn, TypefaceStyle tyfe = TypefaceStyle.Normal)
+		public static void SetTypeFacePoppinsLight(Activity activity, TextView btn, TypefaceStyle style = TypefaceStyle.Normal)
 		{
 			try {
 				if (poppinsLight == null) {
 					poppinsLight = Typeface.CreateFromAsset (activity.Assets, "fonts/Poppins-Light.ttf");
 				}
 
-				btn.SetTypeface (poppinsLight, tyfe);
-			} catch (Exception senor) {
-				Log.Error ("10th PDC", senor.Message);
+				btn.SetTypeface (poppinsLight, style);
+			} catch (Exception ex) {
+				Log.Error ("10th PDC", ex.Message);
 			}
 		}
 
@@ -190,8 +190,8 @@ namespace BRATAVEL.Util
 				}
 				Console.Out.WriteLine("Return fn");
 			}
-			catch (Exception senor) {
-                Log.Error ("10th PDC", senor.Message);
+			catch (Exception ex) {
+                Log.Error ("10th PDC", ex.Message);
 			}
 
             return imageBitmap;
@@ -219,9 +219,9 @@ namespace BRATAVEL.Util
 
 				var lastSyncedDateTime = GetUserPreference ("LastUserSyncDtTime");
 
-				var lastTryedDateTime = GetUserPreference ("LastUserTriesDateTime");
+				var lastTriedDateTime = GetUserPreference ("LastUserTriesDateTime");
 
-				if (string.IsNullOrEmpty (lastTryedDateTime) && (!string.IsNullOrEmpty(lastSyncedDateTime) && !string.IsNullOrEmpty(lastSyncedDateTime) && (DateTime.Now - ConvertStringToDate(lastSyncedDateTime)).TotalMinutes >= 5) || (!string.IsNullOrEmpty (lastTryedDateTime) && (DateTime.Now - ConvertStringToDate(lastTryedDateTime)).TotalMinutes >= 1)) {
+				if (string.IsNullOrEmpty (lastTriedDateTime) && (!string.IsNullOrEmpty(lastSyncedDateTime) && !string.IsNullOrEmpty(lastSyncedDateTime) && (DateTime.Now - ConvertStringToDate(lastSyncedDateTime)).TotalMinutes >= 5) || (!string.IsNullOrEmpty (lastTriedDateTime) && (DateTime.Now - ConvertStringToDate(lastTriedDateTime)).TotalMinutes >= 1)) {
 					
 					SyncAllUsersData(showProgress, lastSyncedDateTime, activity, barCode, isOpenContactOverlay);
 
@@ -250,7 +250,7 @@ namespace BRATAVEL.Util
 			}
 		}
 
-		public static void SyncAllUsersData(bool showprogress, string lastSyncedDateTime, Activity activity, string bacrCode = "", bool isOpenContactOverlay = false)
+		public static void SyncAllUsersData(bool showprogress, string lastSyncedDateTime, Activity activity, string barCode = "", bool isOpenContactOverlay = false)
 		{
 			try {
 				if (!IsNetworkAvailable ()) {
@@ -307,8 +307,8 @@ namespace BRATAVEL.Util
 								StoreLastTriedDateTime (activity, true);
 
 
-								if (isOpenContactOverlay && !string.IsNullOrEmpty (bacrCode)) {
-									User person = userslist.Where (m => !string.IsNullOrEmpty (m.BarCode) && m.BarCode.ToLower().Equals(bacrCode.ToLower())).FirstOrDefault ();
+								if (isOpenContactOverlay && !string.IsNullOrEmpty (barCode)) {
+									User person = userslist.Where (m => !string.IsNullOrEmpty (m.BarCode) && m.BarCode.ToLower().Equals(barCode.ToLower())).FirstOrDefault ();
 									OpenAddContactWindow (person, activity);
 								}
 							} catch (Exception ex) {
@@ -320,7 +320,7 @@ namespace BRATAVEL.Util
 					} catch (NoDataFoundException) {
 						DismissProgressDialogWithOutHeader ();
 						activity.RunOnUiThread (() => {
-							SyncAndRetryDialog (isOpenContactOverlay, bacrCode, activity);
+							SyncAndRetryDialog (isOpenContactOverlay, barCode, activity);
 						});
 
 					} catch (Exception ex) {
@@ -492,7 +492,7 @@ namespace BRATAVEL.Util
                 {
                     if (url.Contains("logoff"))
                     {
-                        Utility.LoggOff(context, webView);
+                        Utility.LogOff(context, webView);
                         return true;
                     }
                     if (url.ToLower().Contains(".pdf") || !IsPortalUrl(url))
@@ -532,7 +532,7 @@ namespace BRATAVEL.Util
 					}
 
 					if (url.Contains("#socialize")) {
-						ScannBarCode ();
+						ScanBarCode ();
 						return;
 					}
 
@@ -614,7 +614,7 @@ namespace BRATAVEL.Util
 				return host == "conference.example" || host.EndsWith(".conference.example");
 			}
 
-			private async void ScannBarCode()
+			private async void ScanBarCode()
 			{
 				try
 				{
@@ -689,7 +689,7 @@ namespace BRATAVEL.Util
             }
         }
     
-        public static void LoggOff(Activity activity, WebView webview)
+        public static void LogOff(Activity activity, WebView webview)
         {
             try
             {

@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class ActivityNotFoundexception:Exception
 	{
-		public ActivityNotFoundexception(string Exception):base(Exception)
+		public ActivityNotFoundexception(string message):base(message)
 		{
 		}
 	}

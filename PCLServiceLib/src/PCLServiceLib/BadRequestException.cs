@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class BadRequestException:Exception
 	{
-		public BadRequestException(string Exception):base(Exception)
+		public BadRequestException(string message):base(message)
 		{
 		}
 	}

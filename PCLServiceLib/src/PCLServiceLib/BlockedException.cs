@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class BlockedException:Exception
 	{
-		public BlockedException(string Exception):base(Exception)
+		public BlockedException(string message):base(message)
 		{
 		}
 	}

@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class CacheExpiredException : Exception
 	{
-		public CacheExpiredException (string Exception) : base(Exception)
+		public CacheExpiredException (string message) : base(message)
 		{
 		}
 	}

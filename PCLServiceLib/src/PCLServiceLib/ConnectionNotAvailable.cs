@@ -8,7 +8,7 @@ namespace PCLServiceLib
 {
 	public class ConnectionNotAvailable : Exception
 	{
-		public ConnectionNotAvailable (string Exception) : base(Exception)
+		public ConnectionNotAvailable (string message) : base(message)
 		{
 		}
 	}

@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class DBOperationFailedException:Exception
 	{
-		public DBOperationFailedException(string Exception):base(Exception)
+		public DBOperationFailedException(string message):base(message)
 		{
 		}
 	}

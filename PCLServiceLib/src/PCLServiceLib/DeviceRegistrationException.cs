@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class DeviceRegistrationException:Exception
 	{
-		public DeviceRegistrationException(string Exception):base(Exception)
+		public DeviceRegistrationException(string message):base(message)
 		{
 		}
 	}

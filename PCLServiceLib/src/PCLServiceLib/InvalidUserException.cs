@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class InvalidUserException:Exception
 	{
-		public InvalidUserException(string Exception):base(Exception)
+		public InvalidUserException(string message):base(message)
 		{
 		}
 	}

@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class NoDataFoundException:Exception
 	{
-		public NoDataFoundException(string Exception):base(Exception)
+		public NoDataFoundException(string message):base(message)
 		{
 		}
 	}

@@ -7,7 +7,7 @@ namespace PCLServiceLib
 {
 	public class ServerError:Exception
 	{
-		public ServerError(string Exception):base(Exception)
+		public ServerError(string message):base(message)
 		{
 		}
 	}

@@ -82,7 +82,7 @@ namespace PCLServiceLib.Engines
 		public static UserSyncHelper GetUsersData(string lastSyncedDateTime)
 		{
             string apiUrl = LibraryConstants.PROJECTSHARPBASEURL + "api/asseapi/SyncUsers?lastSyncedDateTime=" + lastSyncedDateTime;
-			UserSyncHelper org = null;
+			UserSyncHelper usersData = null;
 
 			try
 			{
@@ -102,7 +102,7 @@ namespace PCLServiceLib.Engines
 							GetException(HttpStatusCode.NotFound);
 						}
 
-						org = JsonConvert.DeserializeObject<UserSyncHelper>(res);
+						usersData = JsonConvert.DeserializeObject<UserSyncHelper>(res);
                     }
                     else
                     {
@@ -114,7 +114,7 @@ namespace PCLServiceLib.Engines
             {
                 throw ex;
             }
-			return org;
+			return usersData;
         }
 
 
