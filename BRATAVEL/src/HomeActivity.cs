@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using PCLServiceLib.Engines;
 using Android.Net;
-using Android.Webkit;
 
 namespace BRATAVEL
 {
@@ -92,7 +91,7 @@ namespace BRATAVEL
                 var btnRetryConnection = FindViewById<Button>(Resource.Id.btnRetryConnection);
                 btnRetryConnection.Click += RetryConnection_Click;
 
-                if ((int)Build.VERSION.SdkInt > 19)   
+                if (Build.VERSION.SdkInt > BuildVersionCodes.Kitkat)   
                 {
                     var window = Window;
                     window.ClearFlags(WindowManagerFlags.TranslucentStatus);

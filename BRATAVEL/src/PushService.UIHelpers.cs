@@ -34,11 +34,9 @@ namespace BRATAVEL
 
             protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] parameter)
             {
-                Bitmap myBitmap = null;
                 try
                 {
-                    myBitmap = Utility.GetImageBitmapFromUrl(imageUrl);
-                    return myBitmap;
+                    return Utility.GetImageBitmapFromUrl(imageUrl);
                 }
                 catch (Exception)
                 {
@@ -64,7 +62,7 @@ namespace BRATAVEL
                 NotificationCompat.Builder builder = new NotificationCompat.Builder(Android.App.Application.Context);
 
                 // Check if the Android Version is Jelly Bean(4.1) or later
-                if ((int)Build.VERSION.SdkInt >= (int)Android.OS.BuildVersionCodes.JellyBean)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.JellyBean)
                 {
                     contentView = GetComplexNotificationView(desc, imageUrl);
                     builder = builder.SetContent(contentView);

@@ -74,8 +74,7 @@ namespace BRATAVEL
 
                 string msg = message.Split(new string[] { "{:PUSH:}" }, StringSplitOptions.None)[1];
                 string title = message.Split(new string[] { "{:PUSH:}" }, StringSplitOptions.None)[0];
-                Intent uiIntent = null;
-                uiIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
+                Intent uiIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
                 uiIntent.PutExtra("NOTIFICATIONMSG", msg);
                 uiIntent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.ReorderToFront);
                 CreateNotification("10th PDC", "", title, uiIntent);

@@ -29,6 +29,7 @@ namespace Android.OS
 	public enum BuildVersionCodes
 	{
 		JellyBean = 16,
+		Kitkat = 19,
 		Lollipop = 21
 	}
 

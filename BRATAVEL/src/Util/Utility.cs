@@ -167,8 +167,7 @@ namespace BRATAVEL.Util
 
 		public static string GetDeviceUniqueId (Context context)
 		{
-			string id = Settings.Secure.GetString(context.ContentResolver, Settings.Secure.AndroidId);
-			return id;
+			return Settings.Secure.GetString(context.ContentResolver, Settings.Secure.AndroidId);
 		}
 
      
@@ -544,7 +543,7 @@ namespace BRATAVEL.Util
 							string[] value = Java.Util.Regex.Pattern.Compile (";").Split (cookie);
 							foreach (string cook in value) {
 								if (cook.Contains ("DSVU") && !cook.ToUpper().Contains ("MOBILE")) {
-									string accessToken = cook.Split (new [] { '=' }, 2) [1].ToString ();
+									string accessToken = cook.Split (new [] { '=' }, 2) [1];
 
 									SetUserPreferences ("AccessToken", accessToken);
 								}
